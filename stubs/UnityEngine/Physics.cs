@@ -33,23 +33,19 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Moves the box along one axis up to the first solid box it would enter, and returns that box.
+		/// Moves the box along one axis up to the nearest solid boxes it would enter, and returns them.
 		/// </summary>
-		internal static Collider Sweep (Collider self, int axis, float distance)
+		internal static Collider[] Sweep (Collider self, int axis, float distance)
 		{
 			Vector3 from = self.transform.position, to = from;
 			to [axis] += distance;
-			Collider hit = null;
-			foreach (Collider other in Colliders ()) {
-				if (other == self || other.isTrigger || !Meet (self, other) || !self.Overlaps (other, to) || self.Overlaps (other, from)) {
-					continue;
-				}
-				float half = (self.transform.localScale [axis] + other.transform.localScale [axis]) / 2;
-				to [axis] = other.transform.position [axis] + (distance > 0 ? -half : half);
-				hit = other;
+			var hits = Colliders ().Where (o => o != self && !o.isTrigger && Meet (self, o) && self.Overlaps (o, to) && !self.Overlaps (o, from))
+				.Select (o => (collider: o, edge: o.transform.position [axis] - Math.Sign (distance) * (self.transform.localScale [axis] + o.transform.localScale [axis]) / 2)).ToArray ();
+			if (hits.Length > 0) {
+				to [axis] = distance > 0 ? hits.Min (h => h.edge) : hits.Max (h => h.edge);
 			}
 			self.transform.position = to;
-			return hit;
+			return hits.Where (h => Mathf.Abs (h.edge - to [axis]) < 1e-3f).Select (h => h.collider).ToArray ();
 		}
 
 		internal static void Step ()
@@ -58,8 +54,7 @@ namespace UnityEngine {
 				body.velocity += gravity * Time.deltaTime;
 				Collider collider = body.GetComponent<Collider> ();
 				for (int axis = 0; axis < 3; axis++) {
-					Collider hit = body.velocity [axis] == 0 ? null : Sweep (collider, axis, body.velocity [axis] * Time.deltaTime);
-					if (hit != null) {
+					foreach (Collider hit in body.velocity [axis] == 0 ? new Collider[0] : Sweep (collider, axis, body.velocity [axis] * Time.deltaTime)) {
 						body.velocity [axis] = 0;
 						body.gameObject.SendMessage ("OnCollisionEnter", new Collision (hit));
 						hit.gameObject.SendMessage ("OnCollisionEnter", new Collision (collider));
@@ -119,14 +114,13 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// Moves along x, y and z in turn; each blocked axis adds its flag and sends
-		/// OnControllerColliderHit with that axis as the direction.
+		/// OnControllerColliderHit for each box hit, with that axis as the direction.
 		/// </summary>
 		public CollisionFlags Move (Vector3 motion)
 		{
 			CollisionFlags flags = CollisionFlags.None;
 			for (int axis = 0; axis < 3; axis++) {
-				Collider hit = motion [axis] == 0 ? null : Physics.Sweep (this, axis, motion [axis]);
-				if (hit != null) {
+				foreach (Collider hit in motion [axis] == 0 ? new Collider[0] : Physics.Sweep (this, axis, motion [axis])) {
 					flags |= axis != 1 ? CollisionFlags.Sides : motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
 					Vector3 direction = Vector3.zero;
 					direction [axis] = Math.Sign (motion [axis]);
