@@ -49,7 +49,7 @@ namespace GoogleMobileAds.Api {
 
 		public void Show ()
 		{
-			Debug.Log ("ad: interstitial shown");
+			Debug.Log ("ad: interstitial shown and closed");
 			loaded = false;
 			AdClosed?.Invoke (this, EventArgs.Empty);
 		}

@@ -1,16 +1,25 @@
 // Stand-in for the Unity engine's cameras, animators, particles, sprites and audio. Nothing is
-// drawn; an audio source prints each clip it starts unmuted, which is what the player hears.
+// drawn; a camera prints its change of projection, and an audio source each clip it starts
+// unmuted, which is what the player hears.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public bool orthographic = true;
+		bool isOrthographic = true;
 		public float orthographicSize = 5;
 		public Rect rect = new Rect (0, 0, 1, 1);
 
 		public static Camera main {
 			get { return GameObject.all.Where (g => g.activeInHierarchy && g.CompareTag ("MainCamera")).Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c != null); }
+		}
+
+		public bool orthographic {
+			get { return isOrthographic; }
+			set {
+				isOrthographic = value;
+				Debug.Log ("camera: " + gameObject.name + (value ? " orthographic" : " perspective"));
+			}
 		}
 
 		public Vector3 WorldToScreenPoint (Vector3 position)
