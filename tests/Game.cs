@@ -40,6 +40,19 @@ public abstract class Game {
 		Run ("click StartButton", "wait 1.1");
 	}
 
+	/// <summary>
+	/// Starts a game in which every board gets a pusher and an up-pusher, and runs until board 0
+	/// has moved ahead with them.
+	/// </summary>
+	protected LevelData.Param PushersOnFirstBoard ()
+	{
+		LevelData.Param param = Single<Level> ().data.param [0];
+		param.pusherProb = param.upPusherProb = 100;
+		StartGame ();
+		Run ("wait 3.5");
+		return param;
+	}
+
 	protected int Count (string text)
 	{
 		return Regex.Matches (log.ToString (), Regex.Escape (text)).Count;

@@ -151,10 +151,7 @@ public class Jobs : Game {
 	[Fact]
 	public void BoardsMoveAheadWithPushersAndHidePassedObjects ()
 	{
-		LevelData.Param param = Single<Level> ().data.param [0];
-		param.pusherProb = param.upPusherProb = 100;
-		StartGame ();
-		Run ("wait 3.5");
+		PushersOnFirstBoard ();
 		Transform board = Find<Transform> ("Board0");
 		Assert.Equal (40, board.position.x);
 		Assert.Null (GameObject.Find ("TitleArt"));
@@ -173,10 +170,7 @@ public class Jobs : Game {
 	[Fact]
 	public void PushersPlayAndUpPusherAtPlayersAngleBouncesAndLaunchesCubes ()
 	{
-		LevelData.Param param = Single<Level> ().data.param [0];
-		param.pusherProb = param.upPusherProb = 100;
-		StartGame ();
-		Run ("wait 3.5");
+		LevelData.Param param = PushersOnFirstBoard ();
 		Transform pusher = Find<Transform> ("Pusher0"), upPusher = Find<Transform> ("UpPusher0");
 		pusher.position = upPusher.position = PlayerPosition + new Vector3 (3, -1, 0);
 		MyTransform.SetEulerAngleZ (upPusher, 180);
