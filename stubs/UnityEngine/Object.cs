@@ -238,7 +238,12 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get { return euler; }
-			set { euler = new Vector3 ((value.x % 360 + 360) % 360, (value.y % 360 + 360) % 360, (value.z % 360 + 360) % 360); }
+			set { euler = new Vector3 (Wrap (value.x), Wrap (value.y), Wrap (value.z)); }
+		}
+
+		static float Wrap (float angle)
+		{
+			return (angle % 360 + 360) % 360;
 		}
 
 		public Transform FindChild (string name)
