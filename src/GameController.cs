@@ -35,6 +35,7 @@ public class GameController : MonoBehaviour {
 		// Stops Running and GravityRandom before the end UI and ranking run.
 		player.StopAllCoroutines ();
 		gravityController.StopAllCoroutines ();
+		gravityController.CancelInvoke ();
 		SingletonMonoBehaviour<SoundManager>.Instance.EndingSound ();
 		guiEvent.EndingUI ();
 		GetComponent<Ranking>().SaveAndWriteRanking (score);

@@ -138,6 +138,18 @@ public class Jobs : Game {
 	}
 
 	[Fact]
+	public void GravityChangeWarnedBeforeDeathNeverComes ()
+	{
+		StartGame ();
+		Run ("key UpArrow");
+		Scene.player.transform.position = Find<Transform> ("Pit").position;
+		Run ("wait 3");
+		Assert.False (Scene.player.gameObject.activeSelf);
+		Assert.Equal (1, Gravity.gravityPower);
+		Assert.Equal (0, Count ("sound: se7"));
+	}
+
+	[Fact]
 	public void CourseMovesThePassedTileAheadWithCubes ()
 	{
 		Transform bottom = Find<Transform> ("downGround").FindChild ("tile0");

@@ -211,6 +211,11 @@ namespace UnityEngine {
 		{
 			PlayerLoop.Start (this, null, method, time);
 		}
+
+		public void CancelInvoke ()
+		{
+			PlayerLoop.CancelInvoke (this);
+		}
 	}
 
 	public class Transform : Component {
