@@ -116,6 +116,7 @@ public class AD : SingletonMonoBehaviour<AD> {
 	void interstitial_AdClosed (object sender, System.EventArgs e)
 	{
 		if (!interstitial.IsLoaded()) {
+			interstitial.Destroy();
 			RequestInterstitial();
 		}
 	}

@@ -56,6 +56,7 @@ namespace GoogleMobileAds.Api {
 
 		public void Destroy ()
 		{
+			Debug.Log ("ad: interstitial destroyed");
 		}
 	}
 }

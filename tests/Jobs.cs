@@ -316,10 +316,12 @@ public class Jobs : Game {
 		Die ();
 		Run ("click Offerwall");
 		Assert.Equal (1, Count ("GameFeatAppController.show(currentActivity)"));
+		int destroyed = Count ("ad: interstitial destroyed");
 		Run ("click Return");
 		Assert.Same (ad, Single<AD> ());
 		Assert.Equal (1, Count ("ad: banner loaded"));
 		Assert.Equal (2, Count ("ad: interstitial loaded"));
+		Assert.Equal (destroyed + 1, Count ("ad: interstitial destroyed"));
 		ClearLog ();
 		Load (true);
 		Assert.Equal (0, Count ("ad:"));
