@@ -13,19 +13,19 @@ public class MapController : MonoBehaviour {
 	Dictionary<byte, List<Transform>> grounds = new Dictionary<byte, List<Transform>>();
 
 	void Awake(){
-		grounds.Add((byte)0, new List<Transform>());
-		grounds.Add((byte)1, new List<Transform>());
+		grounds.Add(0, new List<Transform>());
+		grounds.Add(1, new List<Transform>());
 
 		GameObject ground;
 		ground = GameObject.Find ("downGround");
 		// GetComponentsInChildren includes the parent itself, which is removed so only tiles
 		// remain.
-		ground.GetComponentsInChildren (grounds [(byte)0]);
-		grounds [(byte)0].Remove (ground.transform);
+		ground.GetComponentsInChildren (grounds [0]);
+		grounds [0].Remove (ground.transform);
 
 		ground = GameObject.Find ("topGround");
-		ground.GetComponentsInChildren (grounds [(byte)1]);
-		grounds [(byte)1].Remove (ground.transform);
+		ground.GetComponentsInChildren (grounds [1]);
+		grounds [1].Remove (ground.transform);
 
 		for (byte i = 0; i < grounds.Count; i++) {
 			// Sorted by world x, so list order runs left to right and the previous index is the
@@ -35,8 +35,7 @@ public class MapController : MonoBehaviour {
 	}
 
 	int SortPostionX(Transform a ,Transform b){
-		Vector3 posa = a.position, posb = b.position;
-		return posa.x.CompareTo (posb.x);
+		return a.position.x.CompareTo (b.position.x);
 	}
 
 	void SetGround (){
@@ -46,11 +45,11 @@ public class MapController : MonoBehaviour {
 			SpaceCount = Random.Range (2, SingletonMonoBehaviour<Level>.Instance.data.param [SingletonMonoBehaviour<Level>.Instance.level].spaceMax);
 		}
 		// Tiles form a ring: the tile before index 0 is the last one.
-		int prevNumber = (groundNumber == 0) ? grounds [(byte)0].Count -1 : groundNumber - 1;
+		int prevNumber = (groundNumber == 0) ? grounds [0].Count -1 : groundNumber - 1;
 
 		// The new centre is the previous tile's right edge plus half a tile width plus the gap,
 		// e.g. edge 20, half width 3.5, gap 2 gives 25.5. Tile 0's width is used for every tile.
-		float posX = MyTransform.GetLocalPositionRight(grounds [(byte)0][prevNumber]) + MyTransform.GetLocalScaleHalfX(grounds [(byte)0][0]) + SpaceCount;
+		float posX = MyTransform.GetLocalPositionRight(grounds [0][prevNumber]) + MyTransform.GetLocalScaleHalfX(grounds [0][0]) + SpaceCount;
 		for (byte i = 0; i < grounds.Count; i++) {
 			MyTransform.SetPositionX (grounds [i][groundNumber], posX);
 		}
@@ -60,9 +59,9 @@ public class MapController : MonoBehaviour {
 		if (MyUtility.Lottery (SingletonMonoBehaviour<Level>.Instance.data.param [SingletonMonoBehaviour<Level>.Instance.level].wallCubeProb)){
 			// With inverted gravity, obstacles go on the top row.
 			if (Gravity.gravityPower < 0){
-				cubeGeneretor.FullGenerate (grounds [(byte)1][groundNumber], WALL_HEIGHT, WALL_WIDTH, Random.Range (0, MAX_WIDTH), -10);
+				cubeGeneretor.FullGenerate (grounds [1][groundNumber], WALL_HEIGHT, WALL_WIDTH, Random.Range (0, MAX_WIDTH), -10);
 			} else {
-				cubeGeneretor.FullGenerate (grounds [(byte)0][groundNumber], WALL_HEIGHT, WALL_WIDTH, Random.Range (0, MAX_WIDTH), 0);
+				cubeGeneretor.FullGenerate (grounds [0][groundNumber], WALL_HEIGHT, WALL_WIDTH, Random.Range (0, MAX_WIDTH), 0);
 			}
 		} else {
 			int cubeHeight = 0;
@@ -74,16 +73,16 @@ public class MapController : MonoBehaviour {
 			}
 
 			if (Gravity.gravityPower < 0){
-				cubeGeneretor.RandomGenerate (grounds [(byte)1][groundNumber], cubeHeight, MAX_WIDTH, 0 ,-(2+cubeHeight));
+				cubeGeneretor.RandomGenerate (grounds [1][groundNumber], cubeHeight, MAX_WIDTH, 0 ,-(2+cubeHeight));
 			} else {
-				cubeGeneretor.RandomGenerate (grounds [(byte)0][groundNumber], cubeHeight, MAX_WIDTH, 0 ,0);
+				cubeGeneretor.RandomGenerate (grounds [0][groundNumber], cubeHeight, MAX_WIDTH, 0 ,0);
 			}
 		}
 	}
 
 	void OnTriggerEnter (Collider col){
 		// Only bottom-row tiles are looked up; the top tile in the same column shares the index.
-		groundNumber = grounds [(byte)0].IndexOf (col.transform);
+		groundNumber = grounds [0].IndexOf (col.transform);
 		SetGround ();
 		RandomCube ();
 	}
