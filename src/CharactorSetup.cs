@@ -35,7 +35,7 @@ public class CharactorSetup : MonoBehaviour
 		public const float KICK_POWER = 25;
 
 		public const float ENERGY = 0.2f;
-		public UnityEngine.ParticleSystem HitParticle;
+		public ParticleSystem HitParticle;
 		
 		public UISlider gauge;
 		
@@ -155,7 +155,7 @@ public class CharactorSetup : MonoBehaviour
 			
 			// Ground is whichever side collisionFlags names: Below normally, Above while gravity
 			// is inverted.
-			isGrounded = !((flag & collisionFlags) == (CollisionFlags)0);
+			isGrounded = (flag & collisionFlags) != 0;
 			if (isGrounded)
 			{
 				jumpCount = 0;

@@ -20,7 +20,7 @@ public class Ranking : MonoBehaviour {
 	}
 
 	void Start (){
-		GooglePlayGames.PlayGamesPlatform.Activate();
+		PlayGamesPlatform.Activate();
 	}
 
 	/// <summary>
