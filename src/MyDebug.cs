@@ -6,10 +6,10 @@ public class MyDebug : MonoBehaviour {
 	/// <summary>
 	/// Static, so DeployGate is installed once per process despite the scene reloads.
 	/// </summary>
-	static bool first = false;
+	static bool isInstalled = false;
 	void Start (){
-		if (first) return;
-		first = true;
+		if (isInstalled) return;
+		isInstalled = true;
 		DeployGateSDK.Install ();
 	}
 
