@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on.
+/// The rules the features rest on.
 /// </summary>
 public class Rules : Game {
 	[Fact]

@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, as a player runs it through the example's commands.
+/// One test a feature of the game, as a player runs it through the example's commands.
 /// </summary>
-public class Jobs : Game {
+public class Features : Game {
 	[Fact]
 	public void StartSlidesTheWallInThenStartsTheGame ()
 	{
